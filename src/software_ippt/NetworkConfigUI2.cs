@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml.XPath;
 using System.Text.RegularExpressions;
 
-using IpptCtrl;
 
 namespace software_ippt
 {
@@ -90,6 +89,11 @@ namespace software_ippt
         }// End of InitializeLanguageSet
 
         #endregion
+
+        public NetworkConfigUI2()
+        {
+            InitializeComponent();
+        }
 
         /// <summary>
         /// Clean up any resources being used.
@@ -253,6 +257,49 @@ namespace software_ippt
           private void Events_External(object sender, System.EventArgs e)
         {
             VerifyControls();
+        }
+
+        /// <summary>
+        /// Keeps the dialog open while either address breaks mValidationRule; else stores both.
+        /// </summary>
+        private void button_Ok_Click(object sender, System.EventArgs e)
+        {
+            InvalidInput = false;
+            foreach (TextBox box in new TextBox[] { text_Pbx, text_Pbx_2nd })
+            {
+                if (mValidationRule.IsMatch(box.Text))
+                {
+                    mErrorProvider.SetError(box, "");
+                }
+                else
+                {
+                    mErrorProvider.SetError(box, mErrorStringIpFormat);
+                    InvalidInput = true;
+                }
+            }
+
+            if (InvalidInput)
+            {
+                this.DialogResult = DialogResult.None;
+                return;
+            }
+
+            mIpAddress = text_Pbx.Text;
+            mIpAddress_2nd = text_Pbx_2nd.Text;
+        }
+
+        /// <summary>
+        /// Mono closes a modal form as soon as the OK button sets its DialogResult, before Click
+        /// is raised, so the OK check runs here too and cancels that close.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (this.DialogResult == DialogResult.OK)
+            {
+                button_Ok_Click(this, e);
+                e.Cancel = InvalidInput;
+            }
+            base.OnFormClosing(e);
         }
 
         void VerifyControls()
