@@ -17,6 +17,38 @@ public class CLangController
 	#region [ Public Functions ]
 
 	public bool
+	LoadData( string	in_langFile )
+	{
+		//////////////////////////////////////
+		////		(FILE LOAD)				////
+		//////////////////////////////////////
+		if(	(in_langFile != null) &&
+			(in_langFile != String.Empty) )
+		{
+			// One table a section, one row, one column an item key.
+			mDataContainer = new DataSet();
+			mDataContainer.ReadXml( in_langFile );
+			mDataFilename = in_langFile;
+			mIsInitialized = true;
+			return true;
+		}
+		else
+			return false;
+	}
+
+	public string
+	GetItem( string	in_section, string	in_item )
+	{
+		//////////////////////////////////////
+		////	(CALL VALIDITY CHECK)		////
+		//////////////////////////////////////
+		if( !mIsInitialized )
+			return null;
+
+		return (string)mDataContainer.Tables[ in_section ].Rows[ 0 ][ in_item ];
+	}
+
+	public bool
 	SaveData( string	in_langFile )
 	{
 		//////////////////////////////////////
