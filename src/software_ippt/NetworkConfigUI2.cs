@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml.XPath;
 using System.Text.RegularExpressions;
 
-
 namespace software_ippt
 {
     /// <summary>
