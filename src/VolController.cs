@@ -39,7 +39,7 @@ public class VolController
         if(tt!= null)
         {
             int mic_volume = (int)tt->ucMicLevel;
-            if(mic_volume <= 0 && mic_volume >= 12)
+            if(mic_volume <= 0 || mic_volume >= 12)
             {
                 return 5; //def value
             }
@@ -180,8 +180,9 @@ public class VolController
         if(((in_buffer != null) && (in_len > 0)) && ((uint)SP_PHONE_STATUS <= 3))
         {
             TONE_TABLE* tt = this.ptr_ToneTableRef;
-            int ucHandsetlevel = (int)tt->ucHandsetlevel;
-            int ucSpeakerLevel = (int)tt->ucSpeakerLevel;
+            // Without a registered table, both levels are 0, which leaves the audio as it is.
+            int ucHandsetlevel = (tt != null) ? (int)tt->ucHandsetlevel : 0;
+            int ucSpeakerLevel = (tt != null) ? (int)tt->ucSpeakerLevel : 0;
             short* waveform = (short*)in_buffer;
             // If the selected level is out of range, the multiplier stays 0, so every sample
             // becomes 0.

@@ -59,6 +59,10 @@ public unsafe class VolControllerTests
     public void IncomingGainFollowsHandsetOrSpeakerLevel()
     {
         VolController vol = new VolController();
+        short[] unregistered = { 1000, -1000 };
+        Assert.True(Incoming(vol, unregistered, 1));
+        Assert.Equal(new short[] { 1000, -1000 }, unregistered);
+
         TONE_TABLE table = new TONE_TABLE();
         table.ucHandsetlevel = 2;
         table.ucSpeakerLevel = 3;
