@@ -38,7 +38,7 @@ public class VolController
         TONE_TABLE* tt = this.ptr_ToneTableRef;
         if(tt!= null)
         {
-            int mic_volume = (int)tt->ucMicLevel;
+            int mic_volume = tt->ucMicLevel;
             if(mic_volume <= 0 || mic_volume >= 12)
             {
                 return 5; //def value
@@ -75,7 +75,7 @@ public class VolController
             int ucMicLevel;
             if(tt != null)
             {
-                ucMicLevel = (int)tt->ucMicLevel;
+                ucMicLevel = tt->ucMicLevel;
                 if (ucMicLevel <= 0 && ucMicLevel >= 12)
                 {
                     ucMicLevel = 5;
@@ -98,7 +98,7 @@ public class VolController
                 {
                     // Level 0 is a fixed 1.0 gain; other levels scale linearly, e.g.
                     // microphoneMultiplier 0.25 at level 4 gives 0.25 * 5 + 1 = 2.25.
-                    multiplier = (float)((((double)(this.microphoneMultiplier)) * ((double)(ucMicLevel + 1))) + 1.00d);
+                    multiplier = (float)((double)this.microphoneMultiplier * (ucMicLevel + 1) + 1.00d);
                 }
             }
             else
@@ -118,7 +118,7 @@ public class VolController
                     do
                     {
                         short temp = *waveform;
-                        float p_va = (float)((double)temp * (double)multiplier);
+                        float p_va = (float)(temp * (double)multiplier);
                         // Positive samples are clamped only at the top and negative ones only at
                         // the bottom, so the cast to short never overflows. The cast truncates
                         // toward zero, e.g. 1000 * 2.25 = 2250.0 becomes 2250.
@@ -126,16 +126,16 @@ public class VolController
                         {
                             if (p_va >= 32767.0d)
                             {
-                                p_va = (float) 32767.0d;
+                                p_va = 32767.0f;
                             }
 
                             if(p_va > 0.0d)
                             {
-                                *waveform = (short)((double)p_va);
+                                *waveform = (short)p_va;
                             }
                             else
                             {
-                                *waveform = (short)0.0d;
+                                *waveform = 0;
                             }
 
                         }
@@ -145,16 +145,16 @@ public class VolController
                             // writes 0.
                             if (p_va <= -32768.0d)
                             {
-                                p_va = (float)-32768.0d;
+                                p_va = -32768.0f;
                             }
 
                             if (p_va < 0.0d)
                             {
-                                *waveform = (short)((double)p_va);
+                                *waveform = (short)p_va;
                             }
                             else
                             {
-                                *waveform = (short)0.0d;
+                                *waveform = 0;
                             }
 
                         }
@@ -181,8 +181,8 @@ public class VolController
         {
             TONE_TABLE* tt = this.ptr_ToneTableRef;
             // Without a registered table, both levels are 0, which leaves the audio as it is.
-            int ucHandsetlevel = (tt != null) ? (int)tt->ucHandsetlevel : 0;
-            int ucSpeakerLevel = (tt != null) ? (int)tt->ucSpeakerLevel : 0;
+            int ucHandsetlevel = (tt != null) ? tt->ucHandsetlevel : 0;
+            int ucSpeakerLevel = (tt != null) ? tt->ucSpeakerLevel : 0;
             short* waveform = (short*)in_buffer;
             // If the selected level is out of range, the multiplier stays 0, so every sample
             // becomes 0.
@@ -199,7 +199,7 @@ public class VolController
                     {
                         // Handset steps count double, e.g. voiceMultiplier 0.6 at level 2 gives
                         // 0.6 * 5 + 1 = 4.0.
-                        multiplier = (float)((((double)(this.voiceMultiplier)) * ((double)(ucHandsetlevel * 2 + 1))) + 1.00d);
+                        multiplier = (float)((double)this.voiceMultiplier * (ucHandsetlevel * 2 + 1) + 1.00d);
                     }
                 }
             }
@@ -214,7 +214,7 @@ public class VolController
                     else
                     {
                         // voiceMultiplier 0.6 at speaker level 3 gives 0.6 * 4 + 1 = 3.4.
-                        multiplier = (float)((((double)(this.voiceMultiplier)) * ((double)(ucSpeakerLevel + 1))) + 1.00d);
+                        multiplier = (float)((double)this.voiceMultiplier * (ucSpeakerLevel + 1) + 1.00d);
                     }
                 }
             }
@@ -228,22 +228,22 @@ public class VolController
                     do
                     {
                         short temp = *waveform;
-                        float p_va = (float)((double)temp * (double)multiplier);
+                        float p_va = (float)(temp * (double)multiplier);
 
                         if (temp > 0)
                         {
                             if (p_va >= 32767.0d)
                             {
-                                p_va = (float)32767.0d;
+                                p_va = 32767.0f;
                             }
 
                             if (p_va > 0.0d)
                             {
-                                *waveform = (short)((double)p_va);
+                                *waveform = (short)p_va;
                             }
                             else
                             {
-                                *waveform = (short)0.0d;
+                                *waveform = 0;
                             }
 
                         }
@@ -251,16 +251,16 @@ public class VolController
                         {
                             if (p_va <= -32768.0d)
                             {
-                                p_va = (float)-32768.0d;
+                                p_va = -32768.0f;
                             }
 
                             if (p_va < 0.0d)
                             {
-                                *waveform = (short)((double)p_va);
+                                *waveform = (short)p_va;
                             }
                             else
                             {
-                                *waveform = (short)0.0d;
+                                *waveform = 0;
                             }
 
                         }
