@@ -117,21 +117,21 @@ public class VolController
                     uint i = (uint) waveSize;
                     do
                     {
-                        short temp = *waveform;
-                        float p_va = (float)(temp * (double)multiplier);
+                        short sample = *waveform;
+                        float amplified = (float)(sample * (double)multiplier);
                         // Positive samples are clamped only at the top and negative ones only at
                         // the bottom, so the cast to short never overflows. The cast truncates
                         // toward zero, e.g. 1000 * 2.25 = 2250.0 becomes 2250.
-                        if (temp > 0)
+                        if (sample > 0)
                         {
-                            if (p_va >= 32767.0d)
+                            if (amplified >= 32767.0d)
                             {
-                                p_va = 32767.0f;
+                                amplified = 32767.0f;
                             }
 
-                            if(p_va > 0.0d)
+                            if(amplified > 0.0d)
                             {
-                                *waveform = (short)p_va;
+                                *waveform = (short)amplified;
                             }
                             else
                             {
@@ -143,14 +143,14 @@ public class VolController
                         {
                             // A zero sample lands here too; its product is 0, so the else branch
                             // writes 0.
-                            if (p_va <= -32768.0d)
+                            if (amplified <= -32768.0d)
                             {
-                                p_va = -32768.0f;
+                                amplified = -32768.0f;
                             }
 
-                            if (p_va < 0.0d)
+                            if (amplified < 0.0d)
                             {
-                                *waveform = (short)p_va;
+                                *waveform = (short)amplified;
                             }
                             else
                             {
@@ -227,19 +227,19 @@ public class VolController
                     uint i = (uint)waveSize;
                     do
                     {
-                        short temp = *waveform;
-                        float p_va = (float)(temp * (double)multiplier);
+                        short sample = *waveform;
+                        float amplified = (float)(sample * (double)multiplier);
 
-                        if (temp > 0)
+                        if (sample > 0)
                         {
-                            if (p_va >= 32767.0d)
+                            if (amplified >= 32767.0d)
                             {
-                                p_va = 32767.0f;
+                                amplified = 32767.0f;
                             }
 
-                            if (p_va > 0.0d)
+                            if (amplified > 0.0d)
                             {
-                                *waveform = (short)p_va;
+                                *waveform = (short)amplified;
                             }
                             else
                             {
@@ -249,14 +249,14 @@ public class VolController
                         }
                         else
                         {
-                            if (p_va <= -32768.0d)
+                            if (amplified <= -32768.0d)
                             {
-                                p_va = -32768.0f;
+                                amplified = -32768.0f;
                             }
 
-                            if (p_va < 0.0d)
+                            if (amplified < 0.0d)
                             {
-                                *waveform = (short)p_va;
+                                *waveform = (short)amplified;
                             }
                             else
                             {
