@@ -173,7 +173,7 @@ namespace software_ippt
             this.text_Pbx.TabIndex = 1;
             this.text_Pbx.Text = "";
             this.text_Pbx.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-            this.text_Pbx.TextChanged += new EventHandler(Events_External);
+            this.text_Pbx.TextChanged += new EventHandler(text_Pbx_TextChanged);
             this.text_Pbx.Font = new Font("Arial", 10, FontStyle.Regular, GraphicsUnit.Pixel, 0);
             // 
             // text_Pbx_2nd
@@ -253,7 +253,7 @@ namespace software_ippt
           /// Only text_Pbx raises this handler, so editing the second address never changes whether
           /// OK is enabled.
           /// </summary>
-          private void Events_External(object sender, System.EventArgs e)
+          private void text_Pbx_TextChanged(object sender, System.EventArgs e)
         {
             VerifyControls();
         }
